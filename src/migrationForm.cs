@@ -733,7 +733,7 @@ namespace InsMigrationV3
                 DataTable _dt = dataQuery.Tables[0];
 
                 //컬럼에 type_dvcd추가
-                if (equalString(_tableName, "gksnet_card") || equalString(_tableName, "gksnet_card_buy") || equalString(_tableName, "gksnet_card_appr") || equalString(_tableName, ",gksnet_card_bill"))
+                if (equalString(_tableName, "gksnet_card") || equalString(_tableName, "gksnet_card_buy") || equalString(_tableName, "gksnet_card_appr") || equalString(_tableName, "gksnet_card_bill"))
                 {
                     if (!_dt.Columns.Contains("TYPE_DVCD")) _dt.Columns.Add("TYPE_DVCD");
                 }
@@ -816,7 +816,7 @@ namespace InsMigrationV3
                             else if (("N".Equals(str) || "T".Equals(str)) && row[i].ToString() == "")
                                 sbRow.Append("Null");
                             else if ("T".Equals(str) && row[i].ToString() != "")
-                                sbRow.Append("'").Append(String.Format("{0:yyyy-MM-dd}", row[i].ToString()).Replace("'", "''").Replace(@"\s+", " ")).Append("'");
+                                sbRow.Append("'").Append(String.Format("{0:yyyy-MM-dd}", row[i]).Replace("'", "''").Replace(@"\s+", " ")).Append("'");
                             else
                                 sbRow.Append(row[i].ToString());
                         }
@@ -850,18 +850,7 @@ namespace InsMigrationV3
                                     else if (("N".Equals(str) || "T".Equals(str)) && row[i].ToString() == "")
                                         sbRow.Append(" ,Null");
                                     else if ("T".Equals(str) && row[i].ToString() != "")
-                                    {
-                                        //Date에 '오전', '오후' 값이 있으면 제거
-                                        if (row[i].ToString().Contains("오전") || row[i].ToString().Contains("오후"))
-                                        {
-                                            string str1 = row[i].ToString();
-                                            string[] Dt = str1.Split(new string[] { "오전", "오후" }, StringSplitOptions.None);
-                                            string dtDetail = Dt[0].ToString() + Dt[1].ToString();
-                                            sbRow.Append(" ,'").Append(dtDetail.Replace("'", "''").Replace(@"\s+", " ")).Append("'");
-
-
-                                        }
-                                    }
+                                        sbRow.Append(" ,'").Append(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff}", row[i])).Append("'");
                                     else
                                         sbRow.Append(",").Append(row[i].ToString());
                                 }
