@@ -68,7 +68,7 @@ namespace InsMigrationV3.Tests
             timer.Interval = 100;
             timer.Tick += (s, e) =>
             {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => match == null || match(f));
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (match == null || match(f)));
                 if (dlg == null) return;
                 timer.Stop();
                 act(dlg);

@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Xunit;
@@ -27,7 +28,7 @@ namespace InsMigrationV3.Tests
         }
 
         //비어있지 않은 이관테이블 4개와 빈 테이블 1개
-        public static void resetData()
+        internal static void resetData()
         {
             FormDriver.sql(insidebankdb, @"
 DROP TABLE IF EXISTS gwelfare_fd_code, gmanual_input, gonline_info, gksnet_card_limit, gksnet_card_bill, gtran_exec_dtl;
@@ -187,8 +188,10 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
                 totals[2] = total.Text;
 
                 //헤더 체크박스는 처음 그릴 때 생김
-                dlg.Refresh();
-                ((CheckBox)typeof(compareTable).GetField("chkAllHeader", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dlg)).Checked = true;
+                FieldInfo header = typeof(compareTable).GetField("chkAllHeader", BindingFlags.Instance | BindingFlags.NonPublic);
+                grid.Refresh();
+                FormDriver.pumpUntil(() => header.GetValue(dlg) != null);
+                ((CheckBox)header.GetValue(dlg)).Checked = true;
                 ((CheckBox)dlg.Controls.Find("chkTrunacate", true)[0]).Checked = true;
                 ((CheckBox)dlg.Controls.Find("chkFile", true)[0]).Checked = false;
                 ((Button)dlg.Controls.Find("btnMakeQuery2", true)[0]).PerformClick();
