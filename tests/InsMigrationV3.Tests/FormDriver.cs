@@ -82,7 +82,23 @@ namespace InsMigrationV3.Tests
             answer<Form>(box => box.Controls.OfType<Button>().First(b => b.Text == result.ToString()).PerformClick(), f => f.GetType().Name == "MessageBoxForm");
         }
 
-        public static void tick(TreeView tree, params string[] names)
+        //selTable에서 names를 체크하고 확인, 제시된 테이블 목록을 돌려줌
+        public string[] makeQuery(params string[] names)
+        {
+            string[] offered = null;
+            answer<selTable>(dlg =>
+            {
+                TreeView tree = (TreeView)dlg.Controls.Find("treeTable", true)[0];
+                offered = tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                tick(tree, names);
+                ((Button)dlg.Controls.Find("btnOk", true)[0]).PerformClick();
+            });
+            click("btnMakeQuery");
+            waitQuery();
+            return offered;
+        }
+
+        static void tick(TreeView tree, params string[] names)
         {
             foreach (TreeNode node in tree.Nodes) node.Checked = names.Contains(node.Text);
         }

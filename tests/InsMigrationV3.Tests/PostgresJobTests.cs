@@ -49,22 +49,6 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
             this.d.connect("To", 1);
         }
 
-        //selTable에서 names를 체크하고 확인, 제시된 테이블 목록을 돌려줌
-        string[] makeQuery(params string[] names)
-        {
-            string[] offered = null;
-            this.d.answer<selTable>(dlg =>
-            {
-                TreeView tree = (TreeView)dlg.Controls.Find("treeTable", true)[0];
-                offered = tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
-                FormDriver.tick(tree, names);
-                ((Button)dlg.Controls.Find("btnOk", true)[0]).PerformClick();
-            });
-            this.d.click("btnMakeQuery");
-            this.d.waitQuery();
-            return offered;
-        }
-
         [Fact]
         public void start_opensWithDefaults()
         {
@@ -142,7 +126,7 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
         public void makeQuery_writesInsertsForPickedTablesAndBackupFile()
         {
             connectBoth();
-            string[] offered = makeQuery("gmanual_input", "gonline_info");
+            string[] offered = this.d.makeQuery("gmanual_input", "gonline_info");
 
             Assert.Equal(new[] { "gksnet_card_bill", "gwelfare_fd_code", "gmanual_input", "gonline_info" }, offered);
             Assert.DoesNotContain("use ", this.d.query);
@@ -171,7 +155,7 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
         public void countCompare_filtersAndRegeneratesTickedTablesWithDialogChoices()
         {
             connectBoth();
-            makeQuery("gmanual_input");
+            this.d.makeQuery("gmanual_input");
 
             string[] rows = null;
             string[] totals = new string[3];
@@ -214,7 +198,7 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
         public void clear_emptiesLogAndQuery()
         {
             connectBoth();
-            makeQuery("gmanual_input");
+            this.d.makeQuery("gmanual_input");
             this.d.click("btnClear");
 
             Assert.Equal("", this.d.log);
@@ -240,7 +224,7 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
             connectBoth();
             this.d.answerMessage(DialogResult.OK);
             this.d.call("migrationForm_KeyDown", this.d.form, new KeyEventArgs(Keys.Control | Keys.Shift | Keys.C));
-            makeQuery("gonline_info");
+            this.d.makeQuery("gonline_info");
 
             Assert.Contains("insert into gonline_info select * from [dzicube].[dbo].[gonline_info];", this.d.query);
             Assert.DoesNotContain("INSERT INTO gonline_info", this.d.query);
