@@ -56,7 +56,7 @@ namespace InsMigrationV3
 
 
             }
-            catch (SqlException ex)
+            catch (Exception ex)
             {
                 _lastDbErrorMessage = ex.Message;
                 writeLog("MS-SQL Connection Fail (Reason : " + ex.Message + ")");
@@ -78,9 +78,9 @@ namespace InsMigrationV3
         private void _conn_StateChange(object sender, StateChangeEventArgs e)
         {
 
-            // gubunT holds the side of the last connect attempt, so events from the other side's
-            // connection are logged under that label.
-            if (gubunT == "F")
+            // An open side's connection is known by sender; a connection still being opened is not
+            // stored yet, so it takes the side of the current connect attempt (gubunT).
+            if (sender == _connFrom || (sender != _connTo && gubunT == "F"))
             {
                 gubunName = "From";
             }
@@ -155,6 +155,7 @@ namespace InsMigrationV3
             catch (SqlException ex)
             {
                 _lastDbErrorMessage = "MS-SQL(" + gubunName + ") Database 조회실패 | Query  : " + query + ex.Message;
+                return null;
             }
 
             return myDataset;
@@ -162,11 +163,13 @@ namespace InsMigrationV3
 
         public int ExecuteNonQuery(string szQuery)
         {
+            System.Data.Common.DbCommand cmd = null;
+
             try
             {
                 if (_localConn.State == ConnectionState.Open)
                 {
-                    System.Data.Common.DbCommand cmd = _localConn.CreateCommand();
+                    cmd = _localConn.CreateCommand();
                     cmd.Transaction = _localConn.BeginTransaction();
                     cmd.Connection = _localConn;
                     cmd.CommandTimeout = 180;
@@ -185,6 +188,7 @@ namespace InsMigrationV3
             }
             catch (Exception ex)
             {
+                if (cmd != null && cmd.Transaction != null) cmd.Transaction.Rollback();
                 _lastDbErrorMessage = "MS-SQL(" + gubunName + ") Database 실행실패 | Query  : " + szQuery + ex.Message;
                 return 9;
             }
@@ -221,7 +225,7 @@ namespace InsMigrationV3
             }
             catch (SqlException ex)
             {
-                cmd.Transaction.Rollback();
+                if (cmd.Transaction != null) cmd.Transaction.Rollback();
                 _lastDbErrorMessage = "MS-SQL(" + gubunName + ") Database 실행실패 " + ex.Message;
                 return 9;
             }
@@ -232,19 +236,22 @@ namespace InsMigrationV3
 
         #region "PostgreSQL connect"
         /// <summary>
-        /// Any earlier PostgreSQL connection is closed first; From and To share this one
-        /// connection, so connecting either side replaces the other.
+        /// _target "F" or "T": that side's earlier PostgreSQL connection is closed first and the
+        /// new one is kept in _pgconnFrom or _pgconnTo, so the other side stays connected.
         /// </summary>
-        public int newConnectPG(string _connstr)
+        public int newConnectPG(string _target, string _connstr)
         {
             try
             {
+                _pgconn = (_target == "F") ? _pgconnFrom : _pgconnTo;
                 disConnect_P();
 
                 _pgconn = new NpgsqlConnection();
                 _pgconn.ConnectionString = (string)_connstr;
                 _pgconn.StateChange += new StateChangeEventHandler(_pgconn_StateChange);
                 _pgconn.Open();
+
+                if (_target == "F") _pgconnFrom = _pgconn; else _pgconnTo = _pgconn;
             }
             catch (Exception ex)
             {
@@ -329,12 +336,14 @@ namespace InsMigrationV3
                 else
                 {
                     _lastDbErrorMessage = "PostgreSQL Database 접속안됨.";
+                    return null;
                 }
 
             }
             catch (Npgsql.NpgsqlException ex)
             {
                 _lastDbErrorMessage = "PostgreSQL Database 조회실패 - Query" + _query + ex.Message;
+                return null;
             }
 
             return ds;

@@ -20,6 +20,8 @@ namespace InsMigrationV3
         protected SqlConnection _connTo;
         private SqlConnection _localConn;
         protected NpgsqlConnection _pgconn;
+        protected NpgsqlConnection _pgconnFrom;
+        protected NpgsqlConnection _pgconnTo;
 
         public string constring_F;
         public string constring_T;
@@ -286,7 +288,7 @@ namespace InsMigrationV3
                 // would start a new keyword.
                 constring_F = "User ID=" + tbFromID.Text + ";Password=" + tbFromPW.Text + ";Host=" + tbFromIP.Text + ";Port=" + tbFromPort.Text + ";Database=" + tbFromDBName.Text + ";";
 
-                result = newConnectPG(constring_F);
+                result = newConnectPG("F", constring_F);
 
                 if (result == 0)
                 {
@@ -352,7 +354,7 @@ namespace InsMigrationV3
             {
                 constring_T = "User ID=" + tbToID.Text + ";Password=" + tbToPW.Text + ";Host=" + tbToIP.Text + ";Port=" + tbToPort.Text + ";Database=" + tbToDBName.Text + ";";
 
-                result = newConnectPG(constring_T);
+                result = newConnectPG("T", constring_T);
 
                 if (result == 0)
                 {
@@ -410,7 +412,7 @@ namespace InsMigrationV3
 
         /// <summary>
         /// gbn is "F" or "T" and constat is "S" on success; a failure appends the last DB error to
-        /// the log but never clears fromDbCon or toDbCon once they have been set.
+        /// the log and clears fromDbCon or toDbCon, since that side's earlier connection is closed.
         /// </summary>
         public void setConMessage(string gbn, string dbType, string constat)
         {
@@ -422,12 +424,12 @@ namespace InsMigrationV3
             if (gbn == "F")
             {
                 writeLog("From접속정보 : " + dbType + " " + constr);
-                if (constat == "S") { fromDbCon = true; }
+                fromDbCon = (constat == "S");
             }
             if (gbn == "T")
             {
                 writeLog("To접속정보 : " + dbType + " " + constr);
-                if (constat == "S") { toDbCon = true; }
+                toDbCon = (constat == "S");
 
             }
 
@@ -692,10 +694,7 @@ namespace InsMigrationV3
                 {
                     _util.makeFd("C:\\InsMigration");
 
-                    // The "hhh" pattern gives a 12-hour hour followed by an extra hour digit, so
-                    // names have no AM/PM marker and their order can differ from time order across
-                    // noon.
-                    string _filename = DateTime.Now.ToString("yyyyMMddhhhmmss.fff") + "_InsideBank.sql";
+                    string _filename = DateTime.Now.ToString("yyyyMMddHHmmss.fff") + "_InsideBank.sql";
 
                     int filemakecnt = _util.makeFileText(tbQuery.Text, "C:\\InsMigration", _filename);
 
@@ -804,16 +803,16 @@ namespace InsMigrationV3
                     for (int i = 0; i < cnt; i++)
                     {
                         // GetDatatype_MSToMS sorts the .NET column type into a class: "S" values
-                        // are quoted with ' doubled, "N"/"T" empty values become Null, and
-                        // anything else is written unquoted as is.
+                        // are quoted with ' doubled, "N"/"T" empty values and database NULLs
+                        // become Null, and anything else is written unquoted as is.
                         dattype = _dt.Columns[i].DataType.Name.ToString();
                         str = _util.GetDatatype_MSToMS(dattype);
 
                         if (i == 0)
                         {
-                            if ("S".Equals(str) && row[i] != null)
+                            if ("S".Equals(str) && row[i] != DBNull.Value)
                                 sbRow.Append("'").Append(row[i].ToString().Replace("'", "''").Replace(@"\s+", " ")).Append("'");
-                            else if (("N".Equals(str) || "T".Equals(str)) && row[i].ToString() == "")
+                            else if (("N".Equals(str) || "T".Equals(str) || row[i] == DBNull.Value) && row[i].ToString() == "")
                                 sbRow.Append("Null");
                             else if ("T".Equals(str) && row[i].ToString() != "")
                                 sbRow.Append("'").Append(String.Format("{0:yyyy-MM-dd}", row[i]).Replace("'", "''").Replace(@"\s+", " ")).Append("'");
@@ -845,9 +844,9 @@ namespace InsMigrationV3
                             }
                             else
                                 {
-                                    if ("S".Equals(str) && row[i] != null)
+                                    if ("S".Equals(str) && row[i] != DBNull.Value)
                                         sbRow.Append(",'").Append(row[i].ToString().Replace("'", "''").Replace(@"\s+", " ")).Append("'");
-                                    else if (("N".Equals(str) || "T".Equals(str)) && row[i].ToString() == "")
+                                    else if (("N".Equals(str) || "T".Equals(str) || row[i] == DBNull.Value) && row[i].ToString() == "")
                                         sbRow.Append(" ,Null");
                                     else if ("T".Equals(str) && row[i].ToString() != "")
                                         sbRow.Append(" ,'").Append(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff}", row[i])).Append("'");
@@ -950,7 +949,7 @@ namespace InsMigrationV3
                 for (int i = 0; i < cmdQuery.Length; i++)
                 {
                     writeLog(i + "번째 Query실행중...");
-                    Res = pgSQLExecuteQuery(_pgconn, cmdQuery[i] + ";");
+                    Res = pgSQLExecuteQuery(_pgconnTo, cmdQuery[i] + ";");
 
                     if (Res != 0) { flag = true; return 9; }
 
@@ -1156,7 +1155,7 @@ namespace InsMigrationV3
             }
             catch (Exception ex)
             {
-                writeLog(ex.Message);
+                this.Invoke(new Action(() => writeLog(ex.Message)));
                 return mkTable;
             }
 
@@ -1196,6 +1195,11 @@ namespace InsMigrationV3
                         dr.Delete();
                     }
                 }
+            }
+            else
+            {
+                writeLog("From DataCheck 도중오류가 발생하였습니다.\r\nDB오류 : " + _lastDbErrorMessage);
+                return;
             }
 
 
@@ -1302,8 +1306,7 @@ namespace InsMigrationV3
         }
 
         /// <summary>
-        /// fromto "f" reads from _connFrom and anything else from _connTo for MS-SQL; PostgreSQL
-        /// always uses the single _pgconn whatever fromto is.
+        /// fromto "f" reads from _connFrom (_pgconnFrom) and anything else from _connTo (_pgconnTo).
         /// </summary>
         public DataSet Execute(string dbKind, string query, string fromto)
         {
@@ -1318,6 +1321,7 @@ namespace InsMigrationV3
             }
             else if (dbKind == "P")
             {
+                _pgconn = (fromto == "f") ? _pgconnFrom : _pgconnTo;
                 dsRunExec = pgSQLExecuteQuery(query);
 
             }

@@ -184,7 +184,7 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
             FormDriver.pumpUntil(() => rows != null);
             this.d.waitQuery();
 
-            //From과 To가 같은 PostgreSQL 접속을 쓰므로 모두 일치
+            //From과 To가 같은 데이터베이스이므로 모두 일치
             Assert.Equal(new[] { "gksnet_card_bill|1|1|일치", "gwelfare_fd_code|2|2|일치", "gmanual_input|3|3|일치", "gonline_info|2|2|일치" }, rows);
             Assert.Equal(new[] { "총 4건", "총 0건", "총 4건" }, totals);
             Assert.True(this.d.ctl<CheckBox>("chkTruncate").Checked);

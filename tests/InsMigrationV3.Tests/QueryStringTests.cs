@@ -35,6 +35,15 @@ namespace InsMigrationV3.Tests
         }
 
         [Fact]
+        public void nulls_areWrittenAsNull()
+        {
+            FormDriver.sql(PostgresJobTests.insidebankdb, "INSERT INTO gksnet_card_bill VALUES (NULL, 'B'); INSERT INTO gmanual_input VALUES (4, NULL);");
+
+            Assert.Contains("VALUES (\tNull,'B','B'\t);", (string)this.d.call("getQueryString", "P", "gksnet_card_bill"));
+            Assert.Contains("VALUES (\t4 ,Null\t);", (string)this.d.call("getQueryString", "P", "gmanual_input"));
+        }
+
+        [Fact]
         public void gksnetCardBill_getsTypeDvcdFromClass()
         {
             string qry = (string)this.d.call("getQueryString", "P", "gksnet_card_bill");
