@@ -13,13 +13,13 @@ namespace InsMigrationV3
     {
         private DataTable compareDt;
         private migrationForm migForm;
-        private Panel btnExcecute;
+        private Panel panelTop;
         private DataGridView dataGrid;
         private ComboBox cb일치여부;
         private Button btnMakeQuery2;
         private CheckBox chkFile;
         private Label lbl총건수;
-        private CheckBox chkTrunacate;
+        private CheckBox chkTruncate;
         private DataTable AllDt = new DataTable();
         private CheckBox chkAllHeader;
         private IContainer components = null;
@@ -100,14 +100,14 @@ namespace InsMigrationV3
                 case 0:
                     this.btnMakeQuery2.Visible = false;
                     this.chkFile.Visible = false;
-                    this.chkTrunacate.Visible = false;
+                    this.chkTruncate.Visible = false;
                     this.cb일치여부.Enabled = false;
                     break;
 
                 case 3:
                     this.btnMakeQuery2.Visible = true;
                     this.chkFile.Enabled = true;
-                    this.chkTrunacate.Visible = true;
+                    this.chkTruncate.Visible = true;
                     this.cb일치여부.Enabled = true;
                     break;
             }
@@ -248,7 +248,7 @@ namespace InsMigrationV3
             // OK.
             this.migForm.selTableList = selDt;
             this.migForm.chkFileBackUp2 = this.chkFile.Checked;
-            this.migForm.chkTruncate2 = this.chkTrunacate.Checked;
+            this.migForm.chkTruncate2 = this.chkTruncate.Checked;
 
             this.DialogResult = DialogResult.OK;
             this.Close();
@@ -268,29 +268,29 @@ namespace InsMigrationV3
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle3 = new DataGridViewCellStyle();
-            this.btnExcecute = new Panel();
+            this.panelTop = new Panel();
             this.chkFile = new CheckBox();
             this.btnMakeQuery2 = new Button();
             this.cb일치여부 = new ComboBox();
             this.dataGrid = new DataGridView();
             this.lbl총건수 = new Label();
-            this.chkTrunacate = new CheckBox();
-            this.btnExcecute.SuspendLayout();
+            this.chkTruncate = new CheckBox();
+            this.panelTop.SuspendLayout();
             ((ISupportInitialize)(this.dataGrid)).BeginInit();
             this.SuspendLayout();
             // 
-            // btnExcecute
+            // panelTop
             // 
-            this.btnExcecute.Controls.Add(this.chkTrunacate);
-            this.btnExcecute.Controls.Add(this.lbl총건수);
-            this.btnExcecute.Controls.Add(this.chkFile);
-            this.btnExcecute.Controls.Add(this.btnMakeQuery2);
-            this.btnExcecute.Controls.Add(this.cb일치여부);
-            this.btnExcecute.Dock = DockStyle.Top;
-            this.btnExcecute.Location = new Point(0, 0);
-            this.btnExcecute.Name = "btnExcecute";
-            this.btnExcecute.Size = new Size(523, 40);
-            this.btnExcecute.TabIndex = 0;
+            this.panelTop.Controls.Add(this.chkTruncate);
+            this.panelTop.Controls.Add(this.lbl총건수);
+            this.panelTop.Controls.Add(this.chkFile);
+            this.panelTop.Controls.Add(this.btnMakeQuery2);
+            this.panelTop.Controls.Add(this.cb일치여부);
+            this.panelTop.Dock = DockStyle.Top;
+            this.panelTop.Location = new Point(0, 0);
+            this.panelTop.Name = "panelTop";
+            this.panelTop.Size = new Size(523, 40);
+            this.panelTop.TabIndex = 0;
             // 
             // chkFile
             // 
@@ -366,15 +366,15 @@ namespace InsMigrationV3
             this.lbl총건수.Size = new Size(0, 12);
             this.lbl총건수.TabIndex = 4;
             // 
-            // chkTrunacate
+            // chkTruncate
             // 
-            this.chkTrunacate.AutoSize = true;
-            this.chkTrunacate.Location = new Point(183, 17);
-            this.chkTrunacate.Name = "chkTrunacate";
-            this.chkTrunacate.Size = new Size(126, 16);
-            this.chkTrunacate.TabIndex = 5;
-            this.chkTrunacate.Text = "Truncate구문 추가";
-            this.chkTrunacate.UseVisualStyleBackColor = true;
+            this.chkTruncate.AutoSize = true;
+            this.chkTruncate.Location = new Point(183, 17);
+            this.chkTruncate.Name = "chkTruncate";
+            this.chkTruncate.Size = new Size(126, 16);
+            this.chkTruncate.TabIndex = 5;
+            this.chkTruncate.Text = "Truncate구문 추가";
+            this.chkTruncate.UseVisualStyleBackColor = true;
             // 
             // compareTable
             // 
@@ -382,11 +382,11 @@ namespace InsMigrationV3
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(523, 489);
             this.Controls.Add(this.dataGrid);
-            this.Controls.Add(this.btnExcecute);
+            this.Controls.Add(this.panelTop);
             this.Name = "compareTable";
             this.Text = "compareTable";
-            this.btnExcecute.ResumeLayout(false);
-            this.btnExcecute.PerformLayout();
+            this.panelTop.ResumeLayout(false);
+            this.panelTop.PerformLayout();
             ((ISupportInitialize)(this.dataGrid)).EndInit();
             this.ResumeLayout(false);
         }

@@ -176,7 +176,7 @@ CREATE TABLE gksnet_card_limit (card_no varchar(20));");
                 grid.Refresh();
                 FormDriver.pumpUntil(() => header.GetValue(dlg) != null);
                 ((CheckBox)header.GetValue(dlg)).Checked = true;
-                ((CheckBox)dlg.Controls.Find("chkTrunacate", true)[0]).Checked = true;
+                ((CheckBox)dlg.Controls.Find("chkTruncate", true)[0]).Checked = true;
                 ((CheckBox)dlg.Controls.Find("chkFile", true)[0]).Checked = false;
                 ((Button)dlg.Controls.Find("btnMakeQuery2", true)[0]).PerformClick();
             });
