@@ -899,7 +899,7 @@ namespace InsMigrationV3
 
             if (MessageBox.Show("직접실행시 실제 DB에 입력됩니다.\r\n진행하시겠습니까?", "직접실행", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                string FunCopy = tbQuery.Text;
+                string queryText = tbQuery.Text;
 
                 try
                 {
@@ -907,11 +907,11 @@ namespace InsMigrationV3
                     {
                         // The whole script goes to SQL Server as one batch inside one transaction,
                         // so an error rolls back every table in the script.
-                        Res = ExecuteNonQuery(_connTo, FunCopy);
+                        Res = ExecuteNonQuery(_connTo, queryText);
                     }
                     else if (toDbKind == "P")  //Queryinsert PostgreSQL
                     {
-                        postgreExecute(FunCopy);
+                        postgreExecute(queryText);
                     }
 
                     // Res is 0 on success and 9 on any failure; the driver's "statement has been
@@ -1122,18 +1122,18 @@ namespace InsMigrationV3
                     asisData = Execute(fromDbKind, asisquery, "f");
 
                     if ((asisData == null) || (asisData.Tables[0] == null)) throw new Exception("From 데이터건수가 없습니다.");
-                    int fromdoubleValue = int.Parse(asisData.Tables[0].Rows[0]["fromcnt"].ToString());
+                    int fromcnt = int.Parse(asisData.Tables[0].Rows[0]["fromcnt"].ToString());
 
                     DataSet tobeData = new DataSet();
                     string tobequery = "select count(*) as tocnt from " + cktable;
                     tobeData = Execute(toDbKind, tobequery, "t");
 
                     if ((tobeData == null) || (tobeData.Tables[0] == null)) throw new Exception("To 데이터건수가 없습니다.");
-                    int todoubleValue = int.Parse(tobeData.Tables[0].Rows[0]["tocnt"].ToString());
+                    int tocnt = int.Parse(tobeData.Tables[0].Rows[0]["tocnt"].ToString());
 
                     string compareValue = string.Empty;
 
-                    if (fromdoubleValue == todoubleValue)
+                    if (fromcnt == tocnt)
                     {
                         compareValue = "일치";
                     }
@@ -1144,8 +1144,8 @@ namespace InsMigrationV3
 
                     DataRow dr = mkTable.NewRow();
                     dr["tableName"] = cktable;
-                    dr["asis"] = fromdoubleValue;
-                    dr["tobe"] = todoubleValue;
+                    dr["asis"] = fromcnt;
+                    dr["tobe"] = tocnt;
                     dr["compareCnt"] = compareValue;
 
                     mkTable.Rows.Add(dr);
@@ -1251,7 +1251,7 @@ namespace InsMigrationV3
             {
                 for (int i = 0; i < AsisTableList.Rows.Count; i++)
                 {
-                    int foocnt = 0;
+                    int fromcnt = 0;
                     string checkTable = AsisTableList.Rows[i][0].ToString();
 
                     string selquery = "select count(*) as fromcnt from " + checkTable;
@@ -1260,21 +1260,21 @@ namespace InsMigrationV3
 
                     if ((ds == null) || (ds.Tables[0] == null))
                     {
-                        foocnt = 0;
+                        fromcnt = 0;
                     }
                     else
                     {
-                        foocnt = int.Parse(ds.Tables[0].Rows[0]["fromcnt"].ToString());
+                        fromcnt = int.Parse(ds.Tables[0].Rows[0]["fromcnt"].ToString());
                     }
 
                     string bigo = string.Empty;
                     // The note marks tables above bigcnt, which are the ones getQuery would write
                     // as one bulk statement.
-                    if (foocnt > bigcnt) { bigo = " Insert * Select 쿼리대상!!!!"; }
+                    if (fromcnt > bigcnt) { bigo = " Insert * Select 쿼리대상!!!!"; }
 
                     DataRow dr = fromTable.NewRow();
                     dr["tableName"] = checkTable;
-                    dr["fromcnt"] = foocnt;
+                    dr["fromcnt"] = fromcnt;
                     dr["bigo"] = bigo;
                     fromTable.Rows.Add(dr);
 
