@@ -247,7 +247,7 @@ namespace InsMigrationV3
                 disConnect_P();
 
                 _pgconn = new NpgsqlConnection();
-                _pgconn.ConnectionString = (string)_connstr;
+                _pgconn.ConnectionString = _connstr;
                 _pgconn.StateChange += new StateChangeEventHandler(_pgconn_StateChange);
                 _pgconn.Open();
 
@@ -322,16 +322,8 @@ namespace InsMigrationV3
             {
                 if (_pgconn.State == ConnectionState.Open)
                 {
-
-                    // The adapter builds its own command from the query and _pgconn; the command
-                    // built above is not used.
-                    using (NpgsqlCommand cmd = new NpgsqlCommand(_query))
-                    {
-                        NpgsqlDataAdapter da = new NpgsqlDataAdapter(_query, _pgconn);
-                        da.Fill(ds);
-                    }
-
-
+                    NpgsqlDataAdapter da = new NpgsqlDataAdapter(_query, _pgconn);
+                    da.Fill(ds);
                 }
                 else
                 {

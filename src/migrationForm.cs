@@ -56,7 +56,6 @@ namespace InsMigrationV3
         public bool chkFileBackUp2 = false;
         public bool chkTruncate2 = false;
 
-        int numbercnt = 0;
         int prgcnt = 0;
         int prgallcnt = 0;
         int bigcnt = 5000;
@@ -489,10 +488,8 @@ namespace InsMigrationV3
 
 
 
-                var tables = _use.mTables;
-
                 //마이그레이션 대상테이블 리스트
-                tables = _use.mAllTables;
+                var tables = _use.mAllTables;
 
                 mkTable = new DataTable();
                 mkTable.Columns.Add("tableName");
@@ -501,7 +498,7 @@ namespace InsMigrationV3
                 // mAllTables order, and the first column of the matching row supplies the name.
                 for (int i = 0; i < tables.Length; i++)
                 {
-                    DataRow[] dr = tbMapp.Select("t_name = '" + tables[i].ToString() + "'");
+                    DataRow[] dr = tbMapp.Select("t_name = '" + tables[i] + "'");
 
                     if (dr.Length > 0)
                     {
@@ -751,17 +748,17 @@ namespace InsMigrationV3
                     {
                         if (toDbKind == "P")
                         {
-                            sbCol.Append(_dt.Columns[i].ColumnName.ToString()).Append("");
+                            sbCol.Append(_dt.Columns[i].ColumnName);
                         }
                         else
                         {
                             if (!_dt.Columns[i].ColumnName.Contains("["))
                             {
-                                sbCol.Append("[" + _dt.Columns[i].ColumnName.ToString() + "]").Append("");
+                                sbCol.Append("[" + _dt.Columns[i].ColumnName + "]");
                             }
                             else
                             {
-                                sbCol.Append(_dt.Columns[i].ColumnName.ToString()).Append("");
+                                sbCol.Append(_dt.Columns[i].ColumnName);
                             }
                         }
                     }
@@ -776,17 +773,17 @@ namespace InsMigrationV3
                         {
                             if (toDbKind == "P")
                             {
-                                sbCol.Append(", ").Append(_dt.Columns[i].ColumnName.ToString()).Append("");
+                                sbCol.Append(", ").Append(_dt.Columns[i].ColumnName);
                             }
                             else
                             {
                                 if (!_dt.Columns[i].ColumnName.Contains("["))
                                 {
-                                    sbCol.Append(", ").Append("[" + _dt.Columns[i].ColumnName.ToString() + "]").Append("");
+                                    sbCol.Append(", ").Append("[" + _dt.Columns[i].ColumnName + "]");
                                 }
                                 else
                                 {
-                                    sbCol.Append(", ").Append(_dt.Columns[i].ColumnName.ToString()).Append("");
+                                    sbCol.Append(", ").Append(_dt.Columns[i].ColumnName);
                                 }
                             }
                         }
@@ -805,7 +802,7 @@ namespace InsMigrationV3
                         // GetDatatype_MSToMS sorts the .NET column type into a class: "S" values
                         // are quoted with ' doubled, "N"/"T" empty values and database NULLs
                         // become Null, and anything else is written unquoted as is.
-                        dattype = _dt.Columns[i].DataType.Name.ToString();
+                        dattype = _dt.Columns[i].DataType.Name;
                         str = _util.GetDatatype_MSToMS(dattype);
 
                         if (i == 0)
@@ -943,7 +940,6 @@ namespace InsMigrationV3
             // Splitting on ';' also cuts inside any string literal that contains a semicolon, and
             // the piece after the last ';' runs as a lone ";".
             string[] cmdQuery = insquery.Split(';');
-            bool flag = false;
             try
             {
                 for (int i = 0; i < cmdQuery.Length; i++)
@@ -951,7 +947,7 @@ namespace InsMigrationV3
                     writeLog(i + "번째 Query실행중...");
                     Res = pgSQLExecuteQuery(_pgconnTo, cmdQuery[i] + ";");
 
-                    if (Res != 0) { flag = true; return 9; }
+                    if (Res != 0) { return 9; }
 
                 }
 
@@ -960,7 +956,6 @@ namespace InsMigrationV3
             catch (Exception ex)
             {
                 _lastErrorMessage = "PostgreSQL 직접실행중 오류가 발생하였습니다." + ex.Message;
-                flag = true;
                 return 9;
             }
         }
@@ -970,11 +965,9 @@ namespace InsMigrationV3
         {
             runQuery = false;
 
-            // Cancel runs only after the delay has finished; stopping works only through runQuery,
-            // which getQuery sets again and never checks inside its loop.
-            var cts = new System.Threading.CancellationTokenSource();
-            await Task.Delay(1000, cts.Token);
-            cts.Cancel();
+            // Stopping works only through runQuery, which getQuery sets again and never checks
+            // inside its loop.
+            await Task.Delay(1000);
         }
 
         //초기화
@@ -1027,7 +1020,6 @@ namespace InsMigrationV3
         //From-ToBe 대상건수
         public async void getCount()
         {
-            string checkstr = string.Empty;
             try
             {
                 //1) AsisTable의 건수
@@ -1218,7 +1210,7 @@ namespace InsMigrationV3
 
             for (int i = 0; i < fTables.Length; i++)
             {
-                DataRow[] dr = oriData.Select("t_name = '" + fTables[i].ToString() + "'");
+                DataRow[] dr = oriData.Select("t_name = '" + fTables[i] + "'");
 
                 if (dr.Length > 0)
                 {
@@ -1238,7 +1230,6 @@ namespace InsMigrationV3
         {
             cp = new compareTable(this, 0);
 
-            string checkstr = string.Empty;
 
             DataTable fromTable = new DataTable();
             fromTable.Columns.Add("tableName");
@@ -1331,14 +1322,7 @@ namespace InsMigrationV3
         //string equal ignore case (From-to)
         public bool equalString(string from, string to)
         {
-            bool returnval = false;
-
-            if (from.Equals(to, StringComparison.OrdinalIgnoreCase))
-                returnval = true;
-            else
-                returnval = false;
-
-            return returnval;
+            return from.Equals(to, StringComparison.OrdinalIgnoreCase);
         }
 
     }
